@@ -61,13 +61,15 @@ public class GameMaster : MonoBehaviour
             nowEnemyNum = 0;
             maxEnemyNum = 3;
             killedEnemiesNum = 0;
-            // This writes the enemy prefabs' stats, so the per-round growth carries into later
-            // spawns within a run.
+            // This writes the enemy prefabs' stats and the enemies' shared attacks, so the
+            // per-round growth carries into later spawns within a run.
             for (int i = 0; i < enemiesGO.Length; i++)
             {
                 enemiesGO[i].GetComponent<HPControl>().maxHP = enemyMaxHP[i];
                 enemiesGO[i].GetComponent<HPControl>().hp = enemyMaxHP[i];
             }
+            RedcanShoot.bulletAttack = enemyAtk[0];
+            LeafShoot.attackAmount = enemyAtk[1];
 
             InitMap();
 

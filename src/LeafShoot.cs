@@ -3,6 +3,8 @@ using UnityEngine;
 public class LeafShoot : MonoBehaviour
 {
     public GameObject createAttack;
+    // This is a static value, so every Leaf shares one attack that GameMaster sets at the start
+    // of a run and raises each round.
     public static float attackAmount;
 
     private float plyDist;
@@ -12,9 +14,6 @@ public class LeafShoot : MonoBehaviour
     void Start()
     {
         plyGO = GameObject.Find("Greenhead");
-        // This is a static value, so every Leaf shares one attack that GameMaster raises each
-        // round. Each new Leaf resets it to 20.
-        attackAmount = 20;
     }
 
     // Update is called once per frame

@@ -3,16 +3,10 @@ using UnityEngine;
 public class RedcanShoot : MonoBehaviour
 {
     public float shootSpeed;
+    // This is a static value shared by all Redcans. GameMaster sets it at the start of a run and
+    // raises it each round.
     public static float bulletAttack;
     public GameObject createBullet;
-
-    // Start is called before the first frame update
-    void Start()
-    {
-        // This is a static value shared by all Redcans. Each new Redcan resets it to 16, which
-        // undoes the per-round growth from GameMaster.
-        bulletAttack = 16;
-    }
 
     // Update is called once per frame
     void Update()
