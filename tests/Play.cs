@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -33,6 +35,54 @@ public abstract class Play : IDisposable
     }
 
     protected static void NewGame() => Do("click Start", "wait 0.1");
+
+    protected static void Wait(float seconds) => Do(FormattableString.Invariant($"wait {seconds}"));
+
+    protected static void Tap(Vector3 at) => Do(FormattableString.Invariant($"tap {at.x} {at.y}"));
+
+    protected static void Place(GameObject body, float x, float y) => body.transform.position = new Vector3(x, y, 0);
+
+    // Sets every enemy's HP to 0; they leave in the next frame.
+    protected static void KillAll()
+    {
+        foreach (GameObject enemy in Enemies)
+        {
+            HP(enemy).hp = 0;
+        }
+    }
+
+    protected static void ClearWave()
+    {
+        KillAll();
+        Wait(0.04f);
+    }
+
+    // An enemy of the scene's own (0 Redcan, 1 Leaf), counted as a wave counts its spawns.
+    protected static GameObject Spawn(int kind, float x, float y)
+    {
+        GameMaster.nowEnemyNum++;
+        return UnityEngine.Object.Instantiate(Master.enemiesGO[kind], new Vector3(x, y, 0), Quaternion.identity);
+    }
+
+    // The hero's HP losses over some seconds, with the time of each.
+    protected static List<(float time, float amount)> Hits(float seconds)
+    {
+        List<(float, float)> hits = new List<(float, float)>();
+        for (float end = Engine.time + seconds; Engine.time < end;)
+        {
+            float before = HP(Hero).hp;
+            Engine.Frame();
+            if (HP(Hero).hp < before)
+            {
+                hits.Add((Engine.time, before - HP(Hero).hp));
+            }
+        }
+        return hits;
+    }
+
+    protected static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;
+
+    protected static string[] Popups => Engine.Shown.Where(g => g.name == "NumTextShow").Select(g => g.GetComponent<Text>().text).ToArray();
 
     protected static GameMaster Master => GameObject.Find("GameSystem-Main").GetComponent<GameMaster>();
     protected static GameObject Hero => GameObject.Find("Greenhead");
