@@ -48,10 +48,10 @@ public static class Host
                 }
                 Engine.Call(button.onClick);
                 return "";
-            case ["press" or "release", string pad] when GameObject.Find("Move" + pad) is GameObject padObject:
+            case [string verb and ("press" or "release"), string pad] when GameObject.Find("Move" + pad) is GameObject padObject:
                 Engine.Call(() =>
                 {
-                    if (line.StartsWith("press"))
+                    if (verb == "press")
                     {
                         padObject.GetComponent<IPointerDownHandler>().OnPointerDown(new PointerEventData());
                     }

@@ -10,10 +10,7 @@ public class EnemyTests : Play
     [Fact]
     public void RedcanClosesInAndFiresBurstsLeafHitsFromCloseAndOnlyEnemyBulletsBreakBoxes()
     {
-        NewGame();
-        Place(Hero, 10, 1);
-        KillAll();
-        GameObject redcan = Spawn(0, 16, 1);
+        GameObject redcan = NewGameAgainst(0, 16);
         GameObject box = GameObject.FindGameObjectsWithTag("Boxes")[0];
         Place(box, 12, 1);
         Do("wait 0.04", "click Aim", "click Shoot", "wait 0.5");
@@ -44,10 +41,7 @@ public class EnemyTests : Play
     [Fact]
     public void PauseHoldsTheEnemiesAndTheHeroShotUntilResume()
     {
-        NewGame();
-        Place(Hero, 10, 1);
-        KillAll();
-        GameObject redcan = Spawn(0, 20, 1);
+        GameObject redcan = NewGameAgainst(0, 20);
         Do("wait 0.5", "click Pause", "wait 0.04");
         Assert.NotNull(GameObject.Find("PauseMenu"));
         Vector3 held = redcan.transform.position;

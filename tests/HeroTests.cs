@@ -34,10 +34,7 @@ public class HeroTests : Play
     [Fact]
     public void TapLocksTheTappedEnemyGroundLeavesItAndAimLocksTheNearest()
     {
-        NewGame();
-        Place(Hero, 10, 1);
-        KillAll();
-        GameObject near = Spawn(0, 12, 1), far = Spawn(0, 15, 2);
+        GameObject near = NewGameAgainst(0, 12), far = Spawn(0, 15, 2);
         Wait(0.04f);
 
         Tap(far.transform.position);
@@ -59,10 +56,7 @@ public class HeroTests : Play
     [Fact]
     public void ShootHitsTheLockedTargetForTheHeroAttackOnceAQuarterSecond()
     {
-        NewGame();
-        Place(Hero, 10, 1);
-        KillAll();
-        GameObject target = Spawn(0, 12, 1);
+        GameObject target = NewGameAgainst(0, 12);
         Do("wait 0.04", "click Aim", "click Shoot", "wait 0.1", "click Shoot");
         Assert.Equal(1, Count("HeroBullet"));
         Wait(0.3f);
@@ -77,10 +71,7 @@ public class HeroTests : Play
     [Fact]
     public void KilledEnemyLeavesCountsGivesExperienceAndTakesTheMarker()
     {
-        NewGame();
-        Place(Hero, 10, 1);
-        KillAll();
-        GameObject target = Spawn(0, 12, 1);
+        GameObject target = NewGameAgainst(0, 12);
         Do("wait 0.04", "click Aim");
         int kills = GameMaster.killedEnemiesNum, experience = PlayerPrefs.GetInt("plyExp");
         HP(target).hp = 40;

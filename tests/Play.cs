@@ -64,6 +64,16 @@ public abstract class Play : IDisposable
         return UnityEngine.Object.Instantiate(Master.enemiesGO[kind], new Vector3(x, y, 0), Quaternion.identity);
     }
 
+    // A new game with the hero on the row just inside the walls, where no map object lies, and
+    // one enemy on that row in place of the wave.
+    protected static GameObject NewGameAgainst(int kind, float x)
+    {
+        NewGame();
+        Place(Hero, 10, 1);
+        KillAll();
+        return Spawn(kind, x, 1);
+    }
+
     // The hero's HP losses over some seconds, with the time of each.
     protected static List<(float time, float amount)> Hits(float seconds)
     {
