@@ -123,6 +123,7 @@ namespace UnityEngine
         static void Physics()
         {
             List<Collider2D> colliders = new List<Collider2D>();
+            List<bool> moving = new List<bool>();
             foreach (GameObject g in Shown)
             {
                 Rigidbody2D body = g.GetComponent<Rigidbody2D>();
@@ -134,14 +135,15 @@ namespace UnityEngine
                 if (collider != null)
                 {
                     colliders.Add(collider);
+                    moving.Add(body != null);
                 }
             }
-            bool[] moving = colliders.Select(c => c.GetComponent<Rigidbody2D>() != null).ToArray();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
-                for (int j = 0; moving[i] && j < colliders.Count; j++)
+                for (int j = 0; j < colliders.Count && moving[i]; j++)
                 {
+                    // A pair of two rigidbodies is seen once, from the first of them.
                     if (j == i || (moving[j] && j < i) || !Overlaps(colliders[i], colliders[j].transform.position, colliders[j].transform.localScale))
                     {
                         continue;
