@@ -141,6 +141,7 @@ public class GameMaster : MonoBehaviour
                 if (rand2 <= mapObjsGO.Length - 1)
                 {
                     GameObject physO = Instantiate(mapObjsGO[rand2], mapData[rand1], Quaternion.identity);
+                    physO.transform.SetParent(mapHolder);
                     mapObjsData.Add(mapData[rand1]);
                     mapData.RemoveAt(rand1);
                     break;
@@ -387,8 +388,12 @@ public class GameMaster : MonoBehaviour
         GreenheadShoot gs = playerGameobj.GetComponent<GreenheadShoot>();
         GameObject gillGO = gs.GetClosestEnemy();
 
-        // This uses the result from GetClosestEnemy. The marker is replaced only when that object
-        // is tagged Enemy.
+        // This uses the result from GetClosestEnemy. With no enemy there is nothing to lock, and
+        // the marker is replaced only when that object is tagged Enemy.
+        if (gillGO == null)
+        {
+            return;
+        }
         if (MarkerShow.markerSelf != null && gillGO.tag == "Enemy")
         {
             Destroy(MarkerShow.markerSelf);

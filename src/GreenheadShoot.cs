@@ -57,8 +57,8 @@ public class GreenheadShoot : MonoBehaviour
     public GameObject GetClosestEnemy()
     {
         GameObject[] gos = GameObject.FindGameObjectsWithTag("Enemy");
-        // Enemies farther than 10000 units are never picked; with none found, index 0 of an empty
-        // array throws.
+        // The nearest enemy within 10000 units is picked, else the first; with none found there is
+        // no enemy to return.
         float distance = 10000.0f;
         float tempDistance = 0.0f;
         int closestEnemyIndex = 0;
@@ -71,6 +71,6 @@ public class GreenheadShoot : MonoBehaviour
                 closestEnemyIndex = i;
             }
         }
-        return gos[closestEnemyIndex];
+        return gos.Length == 0 ? null : gos[closestEnemyIndex];
     }
 }

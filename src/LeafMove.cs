@@ -11,12 +11,14 @@ public class LeafMove : MonoBehaviour
     void Start()
     {
         ply = GameObject.Find("Greenhead");
+        GetPlyPos();
     }
 
     // Update is called once per frame
     void Update()
     {
-        // A new wander target is picked every 3 to 4 seconds, and only while moving.
+        // The first target is picked at Start, then a new one every 3 to 4 seconds, and only while
+        // moving.
         if (!IsInvoking("GetPlyPos") && canMove)
         { 
             Invoke("GetPlyPos", 3 + Random.value);

@@ -41,8 +41,9 @@ public class EnemyTests : Play
     [Fact]
     public void PauseHoldsTheEnemiesAndTheHeroShotUntilResume()
     {
-        GameObject redcan = NewGameAgainst(0, 20);
+        GameObject redcan = NewGameAgainst(0, 20), leaf = Spawn(1, 5, 1);
         Do("wait 0.5", "click Pause", "wait 0.04");
+        Assert.True(leaf.transform.position.x > 5); // it heads for the hero from its start
         Assert.NotNull(GameObject.Find("PauseMenu"));
         Vector3 held = redcan.transform.position;
         Wait(6); // a burst queued before the pause still comes and lands
@@ -81,6 +82,7 @@ public class EnemyTests : Play
         Assert.Equal(HP(Hero).maxHP, HP(Hero).hp);
         Assert.Equal(3, Enemies.Length);
         Assert.Equal(0, GameMaster.roundsNum);
+        Assert.Equal(Master.enemyAtk, new[] { RedcanShoot.bulletAttack, LeafShoot.attackAmount });
 
         HP(Hero).hp = 0;
         Do("wait 0.04", "click Menu", "wait 0.04");

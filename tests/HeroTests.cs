@@ -51,6 +51,9 @@ public class HeroTests : Play
         Do("click Aim", "wait 0.04");
         Assert.Same(near, MarkerShow.markerActor);
         Assert.Equal(1, Count("MarkerShow"));
+
+        ClearWave();
+        Master.OnQuickAim(); // between waves there is no enemy to lock
     }
 
     [Fact]

@@ -8,6 +8,7 @@ public class WaveTests : Play
     public void ClearedWaveBringsABiggerStrongerWaveHealsAndShieldsTheHeroAndEveryFifthGrowsTheMap()
     {
         NewGame();
+        GameObject[] objects = Engine.Shown.Where(g => Master.mapObjsGO.Any(o => o.name == g.name)).ToArray();
         HPControl hero = HP(Hero);
         float[] enemyHP = Master.enemiesGO.Select(e => HP(e).maxHP).ToArray();
         hero.hp = 5;
@@ -45,6 +46,7 @@ public class WaveTests : Play
         Vector2[] walls = GameObject.FindGameObjectsWithTag("Walls").Select(Cell).ToArray();
         Assert.Equal(4 * 32 - 4, walls.Length);
         Assert.Equal(31, walls.Max(w => w.x));
+        Assert.All(objects, o => Assert.True(o == null));
         Vector2 cell = Cell(Hero);
         Assert.Equal(cell, (Vector2)Hero.transform.position);
         Assert.DoesNotContain(cell, walls);
