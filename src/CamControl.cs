@@ -21,7 +21,7 @@ public class CamControl : MonoBehaviour
         trgPos = new Vector3(plyPos.x, plyPos.y, -10);
         // The follow speed scales with the frame time, so the camera trails the player smoothly.
         // The z value is held at -10 so the camera stays in front of the 2D scene.
-        finPos = Vector3.Slerp(transform.position, trgPos, Time.deltaTime * smooth);
+        finPos = Vector3.Lerp(transform.position, trgPos, Time.deltaTime * smooth);
         transform.position = new Vector3(finPos.x, finPos.y, -10);
     }
 }

@@ -66,12 +66,12 @@ public class ExpController : MonoBehaviour
     void Update()
     {
         // The level and experience are read from PlayerPrefs every frame. The level must be 1 or
-        // higher, and no higher than the table length, or the index falls out of range.
+        // higher. The last level is the table length, and no level is gained past it.
         localExp = PlayerPrefs.GetInt("plyExp");
         localLv = PlayerPrefs.GetInt("plyLv");
         // Only one level is gained per frame, so a large experience gain levels up over several
         // frames.
-        if (localExp >= lvUpValues[localLv - 1])
+        if (localLv < lvUpValues.Length && localExp >= lvUpValues[localLv - 1])
         {
             PlayerPrefs.SetInt("plyLv", localLv + 1);
 

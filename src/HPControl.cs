@@ -34,9 +34,8 @@ public class HPControl : MonoBehaviour
         this.dropObjsGO = this.gameSysObj.GetComponent<GameMaster>().mapObjsGO;
         if (this.gameObject.tag == "Enemy")
         {
-            // Y of the sprite's bottom edge: half the rendered height times scale below the
-            // centre.
-            float fxYPos = this.gameObject.GetComponent<Renderer>().bounds.size.y * this.gameObject.transform.localScale.y * -0.5f + this.gameObject.transform.position.y;
+            // Y of the sprite's bottom edge: half the rendered height below the centre.
+            float fxYPos = this.gameObject.GetComponent<Renderer>().bounds.size.y * -0.5f + this.gameObject.transform.position.y;
             Instantiate(this.enemySpawnFX, new Vector2(this.gameObject.transform.position.x, fxYPos), Quaternion.identity);
         }
     }

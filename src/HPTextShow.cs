@@ -32,7 +32,7 @@ public class HPTextShow : MonoBehaviour
             
             
             // Sits 0.1 above the top edge of the tracked sprite.
-            float newYPos = this.localGameobj.GetComponent<Renderer>().bounds.size.y * this.localGameobj.transform.localScale.y * 0.5f + this.localGameobj.transform.position.y;
+            float newYPos = this.localGameobj.GetComponent<Renderer>().bounds.size.y * 0.5f + this.localGameobj.transform.position.y;
             Vector3 actorPos = this.localGameobj.transform.position;
             this.transform.position = new Vector3(actorPos.x, newYPos + 0.1f, actorPos.z);
         }

@@ -19,7 +19,7 @@ public class MarkerShow : MonoBehaviour
             return;
         }
         // Places the marker 0.1 below the bottom edge of the target sprite.
-        float newYPos = markerActor.GetComponent<Renderer>().bounds.size.y * markerActor.transform.localScale.y * -0.5f + markerActor.transform.position.y;
+        float newYPos = markerActor.GetComponent<Renderer>().bounds.size.y * -0.5f + markerActor.transform.position.y;
         Vector3 actorPos = markerActor.transform.position;
         this.transform.position = new Vector3(actorPos.x, newYPos - 0.1f, actorPos.z);
 
@@ -30,7 +30,7 @@ public class MarkerShow : MonoBehaviour
         markerActor = _showactor;
         markerSelf = this.gameObject;
 
-        float newYPos = markerActor.GetComponent<Renderer>().bounds.size.y * markerActor.transform.localScale.y * -0.5f + markerActor.transform.position.y;
+        float newYPos = markerActor.GetComponent<Renderer>().bounds.size.y * -0.5f + markerActor.transform.position.y;
         Vector3 actorPos = markerActor.transform.position;
         this.transform.position = new Vector3(actorPos.x, newYPos - 0.1f, actorPos.z);
     }

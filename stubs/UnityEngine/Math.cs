@@ -45,19 +45,7 @@ namespace UnityEngine
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
-        // Turns a towards b about the origin while its length goes from a's to b's.
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Math.Clamp(t, 0f, 1f);
-            float lengthA = a.magnitude, lengthB = b.magnitude;
-            float angle = lengthA * lengthB == 0 ? 0 : MathF.Acos(Math.Clamp((a.x * b.x + a.y * b.y + a.z * b.z) / (lengthA * lengthB), -1f, 1f));
-            if (MathF.Sin(angle) < 1e-5f)
-            {
-                return a + (b - a) * t;
-            }
-            Vector3 direction = (a / lengthA * MathF.Sin((1 - t) * angle) + b / lengthB * MathF.Sin(t * angle)) / MathF.Sin(angle);
-            return direction * (lengthA + (lengthB - lengthA) * t);
-        }
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
     }
 
     public struct Quaternion

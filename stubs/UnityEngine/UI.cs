@@ -8,7 +8,10 @@ namespace UnityEngine.UI
 
     public class Image : Component
     {
-        public float fillAmount = 1;
+        float fill = 1;
+
+        // Kept between 0 and 1, as the engine keeps it.
+        public float fillAmount { get => fill; set => fill = Math.Clamp(value, 0f, 1f); }
     }
 
     public class Button : Component
