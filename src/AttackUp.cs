@@ -21,17 +21,16 @@ public class AttackUp : MonoBehaviour
             // The pickup is destroyed first, but the rest of this handler still runs this frame.
             // The gain is 5 to 20 percent of the current attack, cut to a whole number; at attack
             // 40 and 10 percent, that adds 4.
-            float tempBuf = Random.Range(5, 21) / 100f;
-            int tempBuf1 = (int)(GreenheadShoot.bulletAttack * tempBuf);
-            addAtk = tempBuf1;
+            float addRate = Random.Range(5, 21) / 100f;
+            addAtk = (int)(GreenheadShoot.bulletAttack * addRate);
 
             // The attack cap is player level times 55 times the round. In round 0 the cap is 0, so
             // every pickup turns into experience.
-            float tempBuf2 = PlayerPrefs.GetInt("plyLv") * 55 * GameMaster.roundsNum;
+            float atkCap = PlayerPrefs.GetInt("plyLv") * 55 * GameMaster.roundsNum;
 
             // If the new attack would pass the cap, the pickup gives 16 to 32 experience instead
             // of attack.
-            if (addAtk + GreenheadShoot.bulletAttack > tempBuf2)
+            if (addAtk + GreenheadShoot.bulletAttack > atkCap)
             {
                 int expValue = Random.Range(16, 33);
                 int origExp = PlayerPrefs.GetInt("plyExp");
@@ -45,7 +44,7 @@ public class AttackUp : MonoBehaviour
                 GreenheadShoot.bulletAttack += addAtk;
 
                 GameObject atkShowBuff = Instantiate(numTextCanva, other.transform.position, Quaternion.identity);
-                atkShowBuff.GetComponent<NumTextShow>().ShowUINumText("攻击+" + ((tempBuf * 100).ToString() + "%"), "aeff00");
+                atkShowBuff.GetComponent<NumTextShow>().ShowUINumText("攻击+" + ((addRate * 100).ToString() + "%"), "aeff00");
             }
         }
     }

@@ -240,8 +240,7 @@ public class GameMaster : MonoBehaviour
                     Destroy(mapHolder.gameObject);
                     InitMap();
                     // The rebuilt map gets roundsNum + 1 object tries, fewer than the first build.
-                    float mapObjsCount = roundsNum + 1;
-                    InitMapObjs(mapObjsCount);
+                    InitMapObjs(roundsNum + 1);
                     SetGreenheadPos();
                 }
                 
@@ -251,22 +250,20 @@ public class GameMaster : MonoBehaviour
                 
                 for (int j = 0; j < enemiesGO.Length; j++)
                 {
-                    HPControl tempHP = enemiesGO[j].GetComponent<HPControl>();
+                    HPControl enemyHP = enemiesGO[j].GetComponent<HPControl>();
                     // Enemy health rises 3 to 10 percent, cut to a whole number; 100 becomes 103
                     // to 110.
-                    float tempBuf = Random.Range(3, 11) / 100f;
-                    int tempBuf1 = (int)(tempHP.maxHP * (tempBuf + 1));
+                    float hpRise = Random.Range(3, 11) / 100f;
+                    int newMaxHP = (int)(enemyHP.maxHP * (hpRise + 1));
                     
-                    tempHP.maxHP = tempBuf1;
-                    tempHP.hp = tempBuf1;
+                    enemyHP.maxHP = newMaxHP;
+                    enemyHP.hp = newMaxHP;
                 }
 
                 // Both enemy attacks rise by the same 5 to 15 percent each round.
-                float tempBuf2 = Random.Range(5, 16) / 100f;
-                int tempBuf3 = (int)(RedcanShoot.bulletAttack * (tempBuf2 + 1));
-                int tempBuf4 = (int)(LeafShoot.attackAmount * (tempBuf2 + 1));
-                RedcanShoot.bulletAttack = tempBuf3;
-                LeafShoot.attackAmount = tempBuf4;
+                float atkRise = Random.Range(5, 16) / 100f;
+                RedcanShoot.bulletAttack = (int)(RedcanShoot.bulletAttack * (atkRise + 1));
+                LeafShoot.attackAmount = (int)(LeafShoot.attackAmount * (atkRise + 1));
 
                 //heal stuff
                 HPControl plyHp = playerGameobj.GetComponent<HPControl>();
@@ -281,8 +278,7 @@ public class GameMaster : MonoBehaviour
                     }
                     else
                     {
-                        float tempBf4 = plyHp.maxHP - plyHp.hp;
-                        plyHp.OnBeingHealed(tempBf4);
+                        plyHp.OnBeingHealed(plyHp.maxHP - plyHp.hp);
                     }
                 }
 

@@ -66,7 +66,7 @@ public class HPControl : MonoBehaviour
                 int a = Random.Range(0, dropObjsGO.Length * 10 + 1);
                 if (a <= dropObjsGO.Length - 1) //有概率生成物品箱
                 {
-                    GameObject dropObjs = Instantiate(this.dropObjsGO[a], this.transform.position, Quaternion.identity);
+                    Instantiate(this.dropObjsGO[a], this.transform.position, Quaternion.identity);
                 }
 
                 // Random.Range with ints excludes the top, giving 12 to 24 experience.

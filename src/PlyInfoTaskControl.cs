@@ -33,10 +33,10 @@ public class PlyInfoTaskControl : MonoBehaviour
         if(this.plyLV != 1)
         {
             // Example: thresholds 100 and 250 with 175 exp fill 0.5.
-            this.expBarFiller.fillAmount =  (float)(this.plyEXP - ExpController.lvUpValues[this.plyLV - 2]) / (float)(ExpController.lvUpValues[this.plyLV - 1] - ExpController.lvUpValues[this.plyLV - 2]);
+            this.expBarFiller.fillAmount =  (float)(this.plyEXP - ExpController.lvUpValues[this.plyLV - 2]) / (ExpController.lvUpValues[this.plyLV - 1] - ExpController.lvUpValues[this.plyLV - 2]);
         } else
         {
-            this.expBarFiller.fillAmount = (float)this.plyEXP / (float)ExpController.lvUpValues[this.plyLV - 1];
+            this.expBarFiller.fillAmount = (float)this.plyEXP / ExpController.lvUpValues[this.plyLV - 1];
         }
 
 

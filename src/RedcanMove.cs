@@ -43,7 +43,7 @@ public class RedcanMove : MonoBehaviour
 
 
         //position the enemy finding
-        if ( Vector3.Distance( (Vector3)plyRD.position , transform.position) <= maxDistance)
+        if ( Vector3.Distance(plyRD.position, transform.position) <= maxDistance)
         {
             canMove = false;
         }
