@@ -115,7 +115,7 @@ public class GameMaster : MonoBehaviour
         }
     }
 
-    private void InitMapObjs(float l_mapObjsCount)
+    private void InitMapObjs(float _mapObjsCount)
     {
         mapObjsData.Clear();
         List<Vector2> mapData = new List<Vector2>();
@@ -130,7 +130,7 @@ public class GameMaster : MonoBehaviour
 
         // Counting starts at 1, so n - 1 objects are tried at most. Each position taken is removed
         // from mapData so no two objects share a tile.
-        for (int i = 1; i < l_mapObjsCount; i++)
+        for (int i = 1; i < _mapObjsCount; i++)
         {
             int rand1 = Random.Range(0, mapData.Count);
             for (int j = 0; j < mapObjsGO.Length; j++)
@@ -140,8 +140,8 @@ public class GameMaster : MonoBehaviour
                 int rand2 = Random.Range(0, mapObjsP[j]);
                 if (rand2 <= mapObjsGO.Length - 1)
                 {
-                    GameObject physO = Instantiate(mapObjsGO[rand2], mapData[rand1], Quaternion.identity);
-                    physO.transform.SetParent(mapHolder);
+                    GameObject mapObj = Instantiate(mapObjsGO[rand2], mapData[rand1], Quaternion.identity);
+                    mapObj.transform.SetParent(mapHolder);
                     mapObjsData.Add(mapData[rand1]);
                     mapData.RemoveAt(rand1);
                     break;
@@ -155,7 +155,7 @@ public class GameMaster : MonoBehaviour
         int posX;
         int posY;
         Vector2 posR;
-        int masterCount;
+        int takenCount;
         // The loop retries until the cell holds no object. It can spawn on walls' inner neighbours
         // but never on the border itself.
         do
@@ -163,15 +163,15 @@ public class GameMaster : MonoBehaviour
             posX = Random.Range(1, mapMaxSizX - 1);
             posY = Random.Range(1, mapMaxSizY - 1);
             posR = new Vector2(posX, posY);
-            masterCount = 0;
+            takenCount = 0;
             for (int i = 0; i < mapObjsData.Count; i++)
             {
                 if (posR == mapObjsData[i])
                 {
-                    masterCount++;
+                    takenCount++;
                 }
             }
-        } while (masterCount != 0);
+        } while (takenCount != 0);
 
         return posR;
     }
@@ -215,8 +215,8 @@ public class GameMaster : MonoBehaviour
                     }
                     if (hitGO.tag == "Enemy" || hitGO.tag == "PhysObjs")
                     {
-                        GameObject markerBuf = Instantiate(drawMarkerCanva, Vector2.zero, Quaternion.identity);
-                        markerBuf.GetComponent<MarkerShow>().ShowMarker(hitGO);
+                        GameObject marker = Instantiate(drawMarkerCanva, Vector2.zero, Quaternion.identity);
+                        marker.GetComponent<MarkerShow>().ShowMarker(hitGO);
                     }
                 }
             }
@@ -382,23 +382,23 @@ public class GameMaster : MonoBehaviour
     public void OnQuickAim()
     {
         GreenheadShoot gs = playerGameobj.GetComponent<GreenheadShoot>();
-        GameObject gillGO = gs.GetClosestEnemy();
+        GameObject closestEnemy = gs.GetClosestEnemy();
 
         // This uses the result from GetClosestEnemy. With no enemy there is nothing to lock, and
         // the marker is replaced only when that object is tagged Enemy.
-        if (gillGO == null)
+        if (closestEnemy == null)
         {
             return;
         }
-        if (MarkerShow.markerSelf != null && gillGO.tag == "Enemy")
+        if (MarkerShow.markerSelf != null && closestEnemy.tag == "Enemy")
         {
             Destroy(MarkerShow.markerSelf);
         }
-        if (gillGO.tag == "Enemy")
+        if (closestEnemy.tag == "Enemy")
         {
-            GameObject buffer =  Instantiate(drawMarkerCanva, Vector2.zero, Quaternion.identity);
+            GameObject marker = Instantiate(drawMarkerCanva, Vector2.zero, Quaternion.identity);
 
-            buffer.GetComponent<MarkerShow>().ShowMarker(gillGO);
+            marker.GetComponent<MarkerShow>().ShowMarker(closestEnemy);
         }
     }
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class HPControl : MonoBehaviour
 {
     public GameObject numTextCanva; //伤害数值预制点
-    public GameObject hpTextCanva;  //氧气预制点
+    public GameObject hpTextCanva;  //血量文字预制点
     public GameObject enemySpawnFX; //敌人出生动画
 
     private GameObject gameSysObj;
@@ -63,10 +63,10 @@ public class HPControl : MonoBehaviour
 
                 // Roll 0..Length*10; only values below Length drop that item, so with 4 items the
                 // chance is 4 in 41.
-                int a = Random.Range(0, dropObjsGO.Length * 10 + 1);
-                if (a <= dropObjsGO.Length - 1) //有概率生成物品箱
+                int dropIndex = Random.Range(0, dropObjsGO.Length * 10 + 1);
+                if (dropIndex <= dropObjsGO.Length - 1) //有概率生成物品箱
                 {
-                    Instantiate(this.dropObjsGO[a], this.transform.position, Quaternion.identity);
+                    Instantiate(this.dropObjsGO[dropIndex], this.transform.position, Quaternion.identity);
                 }
 
                 // Random.Range with ints excludes the top, giving 12 to 24 experience.

@@ -18,7 +18,7 @@ public class HPTextShow : MonoBehaviour
     private void Update()
     {
         // Once the 3 second removal is scheduled, the label stops updating and following.
-        if(!this.IsInvoking("OnDestroy"))
+        if(!this.IsInvoking("OnDestroying"))
         {
             if (this.localGObjHPC.hp > 0)
             {
@@ -27,7 +27,7 @@ public class HPTextShow : MonoBehaviour
             } else
             {
                 this.showHPText.text = "<color=#ff0000>0/" + this.localMaxhp.ToString() + "</color>";
-                this.Invoke("OnDestroy", 3);
+                this.Invoke("OnDestroying", 3);
             }
             
             
@@ -38,7 +38,7 @@ public class HPTextShow : MonoBehaviour
         }
     }
 
-    private void OnDestroy()
+    private void OnDestroying()
     {
         Destroy(this.gameObject);
     }

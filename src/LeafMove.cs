@@ -42,8 +42,8 @@ public class LeafMove : MonoBehaviour
 
     private void GetPlyPos()
     {
-        Vector2 tempVBuf = ply.transform.position;
+        Vector2 plyNowPos = ply.transform.position;
         // Random.Range with ints excludes the upper bound, so the offset is -2 to 1 on each axis.
-        plyPos = tempVBuf + new Vector2(Random.Range(-2, 2), Random.Range(-2, 2));
+        plyPos = plyNowPos + new Vector2(Random.Range(-2, 2), Random.Range(-2, 2));
     }
 }
